@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class CameraFollow : MonoBehaviour      //镜头跟随角色
+{
+    public GameObject Target;
+    public Vector3 pianyi;              //镜头偏移量
+    void Start()
+    {
+
+    }
+
+    private void FixedUpdate()
+    {
+        // Follows the target's x and z but keeps the camera's own y, then adds the offset.
+        transform.position = new Vector3(Target.transform.position.x, transform.position.y, Target.transform.position.z)+pianyi;
+    }
+}
