@@ -39,11 +39,11 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
 
     private void FixedUpdate()
     {
-        // While the game is over, the score is copied into bgjbs every physics step so the result
+        // While the game is over, the score is copied into CoinsPerLevel every physics step so the result
         // screen shows it.
         if (GameManager.gameManager.isjs)
         {
-            GameManager.gameManager.bgjbs = defen;      //游戏结束后无尽模式的分数
+            GameManager.gameManager.CoinsPerLevel = defen;      //游戏结束后无尽模式的分数
         }
         // Spawns happen at this point, 20 units ahead of the player on x.
         transform.position = wj.transform.position+new Vector3(20,0);       //随角色移动

@@ -11,15 +11,15 @@ using Tianti;
 public class GameManager : MonoBehaviour
 {
     public static GameManager gameManager;
-    public bool IsReady;
+    public bool isjs;
     public GameObject RewardPanel;
     public bool LevelCleared;
-    public bool IsShopOpen;
+    public bool dd;
     public GameObject HeadSlotRoot;
     public GameObject BodySlotRoot;
     public GameObject[] HeadPrefabs;
     public GameObject[] BodyPrefabs;
-    public GameObject PreviewImage;
+    public GameObject swtu;
     public int CoinsPerLevel;
 
     public int CurrentLevel;

@@ -23,7 +23,7 @@ public class ResultPanel : MonoBehaviour
     private void Start()
     {
         AdDelay = Random.Range(0.5f, 2);       //广告出现随机在0.5~2秒之间
-        if (GameManager.gameManager.jg)     //判定成功激活的按键
+        if (GameManager.gameManager.LevelCleared)     //判定成功激活的按键
         {
             SuccessButton.SetActive(true);
             FailButton.SetActive(false);
@@ -32,21 +32,21 @@ public class ResultPanel : MonoBehaviour
             Tianti.AppLogger.onPassFail(true); //传回数据  －本次关卡通关结果：通关成功
             if (SceneManager.GetActiveScene().name != "wjjz")
             {
-                // New coin total: clearing the highest unlocked level, guanqia, gives 100 and a
+                // New coin total: clearing the highest unlocked level, UnlockedLevel, gives 100 and a
                 // replay gives 20. Coins picked up during the run are replaced by this value.
-                if (GameManager.gameManager.xzxh == GameManager.gameManager.guanqia)  //通关新关卡奖励
+                if (GameManager.gameManager.CurrentLevel == GameManager.gameManager.UnlockedLevel)  //通关新关卡奖励
                 {
-                    GameManager.gameManager.bgjbs = 100;
+                    GameManager.gameManager.CoinsPerLevel = 100;
                 }
                 else
                 {
-                    GameManager.gameManager.bgjbs = 20;                  //通关旧关卡奖励
+                    GameManager.gameManager.CoinsPerLevel = 20;                  //通关旧关卡奖励
                 }
             }
-            jbtext.text = "x" + GameManager.gameManager.bgjbs.ToString();       //获得的金币
+            jbtext.text = "x" + GameManager.gameManager.CoinsPerLevel.ToString();       //获得的金币
 
-            // Level numbers are reported starting from 1, so xzxh is offset by one.
-            Tianti.AppLogger.onSubEnd((GameManager.gameManager.xzxh+1).ToString());        //传回数据－本次关卡结束
+            // Level numbers are reported starting from 1, so CurrentLevel is offset by one.
+            Tianti.AppLogger.onSubEnd((GameManager.gameManager.CurrentLevel+1).ToString());        //传回数据－本次关卡结束
         }
         else              //失败        
         {           
@@ -54,7 +54,7 @@ public class ResultPanel : MonoBehaviour
 
             if (SceneManager.GetActiveScene().name != "wjjz")
             {
-                Tianti.AppLogger.onSubEnd((GameManager.gameManager.xzxh + 1).ToString());        //传回数据－本次关卡结束
+                Tianti.AppLogger.onSubEnd((GameManager.gameManager.CurrentLevel + 1).ToString());        //传回数据－本次关卡结束
 
                 SuccessButton.SetActive(false);
                 FailButton.SetActive(true);
@@ -63,14 +63,14 @@ public class ResultPanel : MonoBehaviour
             }
             else
             {
-                Tianti.AppLogger.onEvent(System.DateTime.Now.Day + ":" + System.DateTime.Now.Hour + ":" + System.DateTime.Now.Minute + "/" + GameManager.gameManager.bgjbs, "@last");    //无尽模式记录
+                Tianti.AppLogger.onEvent(System.DateTime.Now.Day + ":" + System.DateTime.Now.Hour + ":" + System.DateTime.Now.Minute + "/" + GameManager.gameManager.CoinsPerLevel, "@last");    //无尽模式记录
                 Tianti.AppLogger.onSubEnd("666");        //传回数据－本次关卡结束              
 
                 SuccessButton.SetActive(false);
                 FailButton.SetActive(true);
                 ResultImage.sprite = jgsprite[0];
 
-                jbtext.text = "x" + GameManager.gameManager.bgjbs.ToString();
+                jbtext.text = "x" + GameManager.gameManager.CoinsPerLevel.ToString();
             }            
         }
         // timeScale 0 stops physics and WaitForSeconds but not Update. So the ad timer below still

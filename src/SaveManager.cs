@@ -61,9 +61,9 @@ public class SaveManager : MonoBehaviour
         SavedYPositions[SaveCount - 1] = LastSavedPosition.y;
         swjlSave skey = new swjlSave()
         {
-            swcs = SaveCount,
-            swwzx = SavedXPositions,
-            swwzy = SavedYPositions,
+            Count = SaveCount,
+            XPositions = SavedXPositions,
+            YPositions = SavedYPositions,
         };
         return skey;
     }
@@ -72,7 +72,7 @@ public class SaveManager : MonoBehaviour
     {
         swjlSave swj1 = CreateSaveGameObject();
         string json = JsonUtility.ToJson(swj1);
-        // The endless scene shares one file; other scenes key the file by the selected level xzxh,
+        // The endless scene shares one file; other scenes key the file by the selected level CurrentLevel,
         // so each level keeps its own failure spots.
         if (SceneManager.GetActiveScene().name == "wjjz")
         {
@@ -80,7 +80,7 @@ public class SaveManager : MonoBehaviour
         }
         else
         {
-            File.WriteAllText(Application.persistentDataPath +"/swjl" +GameManager.gameManager.xzxh +"1.save", json);
+            File.WriteAllText(Application.persistentDataPath +"/swjl" +GameManager.gameManager.CurrentLevel +"1.save", json);
         }
     } 
     public void LoadGame()
@@ -92,23 +92,23 @@ public class SaveManager : MonoBehaviour
                 swjlSave swj2 = ReadSave(Application.persistentDataPath + "/wjsw1.save");
                 if (swj2 != null)
                 {
-                    this.SaveCount = swj2.swcs;
-                    this.ObjectXPositions = swj2.swwzx;
-                    this.ObjectYPositions = swj2.swwzy;
+                    this.SaveCount = swj2.Count;
+                    this.ObjectXPositions = swj2.XPositions;
+                    this.ObjectYPositions = swj2.YPositions;
                 }
             }
         }
 
         else
         {
-            if (File.Exists(Application.persistentDataPath + "/swjl" + GameManager.gameManager.xzxh + "1.save"))
+            if (File.Exists(Application.persistentDataPath + "/swjl" + GameManager.gameManager.CurrentLevel + "1.save"))
             {
-                swjlSave swj2 = ReadSave(Application.persistentDataPath + "/swjl" + GameManager.gameManager.xzxh + "1.save");
+                swjlSave swj2 = ReadSave(Application.persistentDataPath + "/swjl" + GameManager.gameManager.CurrentLevel + "1.save");
                 if (swj2 != null)
                 {
-                    this.SaveCount = swj2.swcs;
-                    this.ObjectXPositions = swj2.swwzx;
-                    this.ObjectYPositions = swj2.swwzy;
+                    this.SaveCount = swj2.Count;
+                    this.ObjectXPositions = swj2.XPositions;
+                    this.ObjectYPositions = swj2.YPositions;
                 }
             }
         }

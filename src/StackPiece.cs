@@ -50,7 +50,7 @@ public class StackPiece : MonoBehaviour
             ElapsedTimer+= 0.1f;
             
 
-            if (GameManager.gameManager.jg)             //成功
+            if (GameManager.gameManager.LevelCleared)             //成功
             {
                 // The timer grows in steps of 0.1, so these checks fire on a single frame near
                 // 0.1, 3, 6 and 9, as long as float drift stays under 0.01.
@@ -101,7 +101,7 @@ public class StackPiece : MonoBehaviour
 
             if (ElapsedTimer>=EndDelay)
             {
-                if (GameManager.gameManager.jg)
+                if (GameManager.gameManager.LevelCleared)
                 {
                     ShowSuccessPanel();
                 }
@@ -132,18 +132,18 @@ public class StackPiece : MonoBehaviour
             else
             {
                 GameManager.gameManager.isjs = true;        //到达障碍物碰撞体 认定为结束
-                GameManager.gameManager.jg = false;
+                GameManager.gameManager.LevelCleared = false;
             }
         }
         else if (gameObject.name=="tou"&& collision.transform.tag=="zhondian")      //到达终点判定点 认定为结束也为成功
         {
             GameManager.gameManager.isjs = true;
-            GameManager.gameManager.jg = true;
+            GameManager.gameManager.LevelCleared = true;
         }
         else if (collision.transform.tag == "jinbi")        //碰撞到金币体
         {
-            // Coins add to bgjbs, which the result screen later shows or replaces.
-            GameManager.gameManager.bgjbs += 1;
+            // Coins add to CoinsPerLevel, which the result screen later shows or replaces.
+            GameManager.gameManager.CoinsPerLevel += 1;
             Destroy(collision.transform.gameObject);
         }
         else if (collision.transform.tag == "chujie")
@@ -159,7 +159,7 @@ public class StackPiece : MonoBehaviour
             else
             {
                 GameManager.gameManager.isjs = true;        //到达障碍物碰撞体 认定为结束
-                GameManager.gameManager.jg = false;
+                GameManager.gameManager.LevelCleared = false;
             }
         }
         else if (collision.transform.tag == "dici")
@@ -174,7 +174,7 @@ public class StackPiece : MonoBehaviour
             else
             {
                 GameManager.gameManager.isjs = true;        //到达障碍物碰撞体 认定为结束
-                GameManager.gameManager.jg = false;
+                GameManager.gameManager.LevelCleared = false;
             }
         }
         
@@ -182,10 +182,10 @@ public class StackPiece : MonoBehaviour
     
     public void ShowEndPanel()
     {
-        GameManager.gameManager.jsjm.SetActive(true);
+        GameManager.gameManager.RewardPanel.SetActive(true);
     }
     public void ShowSuccessPanel()
     {
-        GameManager.gameManager.jsjm.SetActive(true);
+        GameManager.gameManager.RewardPanel.SetActive(true);
     }
 }
