@@ -21,7 +21,7 @@ public static class Scenes
         "tousd" => Shop(ItemShop.EquipmentSlot.头),
         "pfsd" => Shop(ItemShop.EquipmentSlot.身体),
         "wjms" => Endless(),
-        _ => Level(),
+        _ => Level(System.Array.IndexOf(Build, scene)),
     };
 
     static GameObject Obj(string name, float x = 0, float y = 0, GameObject parent = null, string tag = "Untagged")
@@ -142,10 +142,10 @@ public static class Scenes
     }
 
     /// <summary>A level scene, added to SampleScene; it hands its start and finish to the progress bar.</summary>
-    static IEnumerable<GameObject> Level()
+    static IEnumerable<GameObject> Level(int level)
     {
         GameObject start = Obj("qidian", 0, -3);
-        GameObject finish = Obj("zhondian", 100, 0, null, "zhondian");
+        GameObject finish = Obj("zhondian", 90 + 10 * level, 0, null, "zhondian");
         GameObject hint = Obj("tishi", 10, 0);
         hint.AddComponent<ProximityToggle>().xs = false;
         PatrolMover mover = Obj("ydpzt", 60, 4, null, "pzt").AddComponent<PatrolMover>();
