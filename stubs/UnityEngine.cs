@@ -376,10 +376,9 @@ namespace UnityEngine
         public void Call(string methodName, params object[] args) => calls.Add((methodName, args));
     }
 
+    /// <summary>A C# object that Java calls back by the named interface; no Java side runs here.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterface;
-
-        public AndroidJavaProxy(string javaInterface) => this.javaInterface = javaInterface;
+        public AndroidJavaProxy(string javaInterface) { }
     }
 }
