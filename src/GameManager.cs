@@ -169,7 +169,7 @@ public class GameManager : MonoBehaviour
     }
     public void ShowRewardAd2()
     {
-        if(GameObject.Find("Main Camera").GetComponent<Example>().rewardAd != null)
+        if(GameObject.Find("Main Camera").GetComponent<Example>() != null && GameObject.Find("Main Camera").GetComponent<Example>().rewardAd != null)
         {
             Time.timeScale = 1;
             // The unlock is granted before the ad is shown, and only when a reward ad exists. The

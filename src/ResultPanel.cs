@@ -59,7 +59,8 @@ public class ResultPanel : MonoBehaviour
                 SuccessButton.SetActive(false);
                 FailButton.SetActive(true);
                 ResultImage.sprite = jgsprite[0];
-                GameObject.Find("Main Camera").GetComponent<Example>().ShowRewardAd();  //显示看广告得奖励界面 
+                if (GameObject.Find("Main Camera").GetComponent<Example>() != null)
+                    GameObject.Find("Main Camera").GetComponent<Example>().ShowRewardAd();  //显示看广告得奖励界面 
             }
             else
             {
@@ -82,7 +83,7 @@ public class ResultPanel : MonoBehaviour
     {
         AdTimer+= 0.1f;
         // The ad is shown once, and only after the interstitial has loaded; xs blocks any repeat.
-        if (AdTimer>= AdDelay && !xs&&GameObject.Find("Main Camera").GetComponent<Example>().mIntersititialAd!=null )     //穿插广告激活
+        if (AdTimer>= AdDelay && !xs&&GameObject.Find("Main Camera").GetComponent<Example>() != null&&GameObject.Find("Main Camera").GetComponent<Example>().mIntersititialAd!=null )     //穿插广告激活
         {
             xs = true;
             GameObject.Find("Main Camera").GetComponent<Example>().ShowNativeIntersititialAd();

@@ -15,6 +15,7 @@ public class yidon : MonoBehaviour      //玩家操作核心程序 起始节点
     public GameObject tou;          //标记头部
     private int scname;
     private bool bfgg;
+    private bool anxia;             //上一物理帧是否按住
     void Start()
     {
         if (GameObject.Find("Main Camera").GetComponent<Example>() != null)
@@ -28,7 +29,7 @@ public class yidon : MonoBehaviour      //玩家操作核心程序 起始节点
     private void FixedUpdate()
     {
         // The banner is shown once, in the first step after it has loaded.
-        if (GameObject.Find("Main Camera").GetComponent<Example>().mBannerAd!=null&&!bfgg)              //显示横幅广告
+        if (GameObject.Find("Main Camera").GetComponent<Example>() != null && GameObject.Find("Main Camera").GetComponent<Example>().mBannerAd!=null&&!bfgg)              //显示横幅广告
         {
             bfgg = true;
             GameObject.Find("Main Camera").GetComponent<Example>().ShowNativeNannerAd();
@@ -37,12 +38,15 @@ public class yidon : MonoBehaviour      //玩家操作核心程序 起始节点
         if (!GameManager.gameManager.isjs)        //成功和失败前
         {
         gameObject.transform.position += new Vector3(0.1f, 0);
-            if (Input.GetMouseButtonDown(0))        //按下
+            // A press is the first physics step held: a press read by GetMouseButtonDown here
+            // would be missed or counted twice when frames and physics steps differ.
+            if (Input.GetMouseButton(0) && !anxia)        //按下
             {
                 // Setting the timer to 100 on press lets the first piece spawn at once; after that
                 // the timer is reset to 0.
                 HoldTimer = 100;
             }
+            anxia = Input.GetMouseButton(0);
             if (Input.GetMouseButton(0))        //按键中
             {
                 HoldTimer += 1;

@@ -34,7 +34,6 @@ namespace UnityEngine
                 coroutines.Remove(c);
                 if (!c.owner.gameObject.destroyed && c.owner.gameObject.activeInHierarchy) Resume(c.owner, c.routine);
             }
-            Input.heldLastFrame = Input.mouseHeld;
             foreach (var d in destroys.ToArray())
             {
                 if (Time.time < d.at) continue;

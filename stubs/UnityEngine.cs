@@ -267,12 +267,10 @@ namespace UnityEngine
 
     public static class Input
     {
-        /// <summary>Set by the host while the screen is held; Engine keeps last frame's value.</summary>
+        /// <summary>Set by the host while the screen is held.</summary>
         public static bool mouseHeld;
-        internal static bool heldLastFrame;
 
         public static bool GetMouseButton(int button) => button == 0 && mouseHeld;
-        public static bool GetMouseButtonDown(int button) => button == 0 && mouseHeld && !heldLastFrame;
     }
 
     public static class Time

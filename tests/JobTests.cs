@@ -62,6 +62,21 @@ public class JobTests : IDisposable
     }
 
     [Fact]
+    public void J1_J4_J6_WithoutTheAdScriptTheGameGoesOn()
+    {
+        Run("tap GameManager SelectLevel 0");
+        ((System.Collections.Generic.List<Component>)typeof(GameObject).GetField("components", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(Find("Main Camera"))).Remove(Ads);
+        Run("hold 1");
+        Assert.NotNull(Find("0"));
+        Run("hit tou dici", "step 100");
+        Assert.Equal(0, Time.timeScale);
+        File.Delete(Path.Combine(folder, "gamesave7.save"));
+        Run("tap GameManager ShowRewardAd2");
+        Assert.True(File.Exists(Path.Combine(folder, "gamesave7.save")));
+    }
+
+    [Fact]
     public void J2_PiecesStayOnObstaclesCoinsCountAndTheFinishClears()
     {
         Run("tap GameManager SelectLevel 0", "hold 1", "hit 0 pzt");
@@ -358,6 +373,9 @@ public class JobTests : IDisposable
     {
         Run("tap GameManager SelectLevel 0", "step 10", "hit tou zhondian", "step 1");
         Assert.Equal(new Vector3(At("mao").x, 0, -10), At("Main Camera"));
+        Find("Main Camera").GetComponent<CameraFollow>().pianyi = new Vector3(0, 2, -10);
+        Run("step 5");
+        Assert.Equal(new Vector3(At("mao").x, 2, -10), At("Main Camera"));
     }
 
     [Fact]
