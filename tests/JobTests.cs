@@ -12,7 +12,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, driven by the host's typed lines. Each test starts the game from
+/// One test a job of the game, driven by the host's typed lines. Each test starts the game from
 /// scene 0 with its own empty save folder.
 /// </summary>
 public class JobTests : IDisposable
@@ -41,7 +41,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J1_HoldingStacksPiecesUnderTheHeadWhileRunning()
+    public void HoldingStacksPiecesUnderTheHeadWhileRunning()
     {
         Run("tap GameManager SelectLevel 0");
         float x = At("mao").x;
@@ -54,7 +54,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J1_NoPieceOnceTheHeadReaches5Point5()
+    public void NoPieceOnceTheHeadReaches5Point5()
     {
         Run("tap GameManager SelectLevel 0", "hold 60");
         Assert.NotNull(Find("8"));
@@ -62,7 +62,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J1_J4_J6_WithoutTheAdScriptTheGameGoesOn()
+    public void WithoutTheAdScriptTheGameGoesOn()
     {
         Run("tap GameManager SelectLevel 0");
         ((System.Collections.Generic.List<Component>)typeof(GameObject).GetField("components", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -77,7 +77,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J2_PiecesStayOnObstaclesCoinsCountAndTheFinishClears()
+    public void PiecesStayOnObstaclesCoinsCountAndTheFinishClears()
     {
         Run("tap GameManager SelectLevel 0", "hold 1", "hit 0 pzt");
         Assert.Same(Find("StackRoot").transform, Find("0").transform.parent);
@@ -95,7 +95,7 @@ public class JobTests : IDisposable
     [InlineData("pzt")]
     [InlineData("dici")]
     [InlineData("chujie")]
-    public void J2_TheHeadHittingAnObstacleSpikeOrBoundsFails(string other)
+    public void TheHeadHittingAnObstacleSpikeOrBoundsFails(string other)
     {
         Run("tap GameManager SelectLevel 0", "hit tou " + other);
         Assert.True(Game.isjs);
@@ -103,14 +103,14 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J2_AHitBelowTheSideNormalOrTooFarApartLeavesThePieceOnThePlayer()
+    public void AHitBelowTheSideNormalOrTooFarApartLeavesThePieceOnThePlayer()
     {
         Run("tap GameManager SelectLevel 0", "hold 1", "hit 0 pzt -0.2", "hit 0 ydpzt");
         Assert.Same(Find("mao").transform, Find("0").transform.parent);
     }
 
     [Fact]
-    public void J3_AFailedRunKnocksTheHeadBackThenOpensThePanel()
+    public void AFailedRunKnocksTheHeadBackThenOpensThePanel()
     {
         Run("tap GameManager SelectLevel 0", "hit tou pzt");
         AudioSource sound = Find("mao").GetComponent<AudioSource>();
@@ -126,7 +126,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J4_AClearedNewestLevelShows100CoinsAndPauses()
+    public void AClearedNewestLevelShows100CoinsAndPauses()
     {
         Run("tap GameManager SelectLevel 0", "hit tou zhondian", "step 100");
         Assert.Equal("chenggong", Find("mao").GetComponent<AudioSource>().clip.name);
@@ -142,7 +142,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J4_AFailedRunOffersTheRewardAd()
+    public void AFailedRunOffersTheRewardAd()
     {
         Run("tap GameManager SelectLevel 0", "hit tou dici", "step 100");
         Assert.NotNull(Find("chongwan"));
@@ -152,7 +152,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J4_AReplayedLevelGives20CoinsAndUnlocksNothing()
+    public void AReplayedLevelGives20CoinsAndUnlocksNothing()
     {
         Game.UnlockedLevel = 2;
         Run("tap GameManager SelectLevel 0", "hit tou zhondian", "step 100");
@@ -162,7 +162,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J5_TheLevelStartsWithTheEquippedHeadAndBody()
+    public void TheLevelStartsWithTheEquippedHeadAndBody()
     {
         Game.HeadIndex = 2;
         Game.BodyIndex = 1;
@@ -176,7 +176,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J6_EveryScreenIsReachedWithProgressKept()
+    public void EveryScreenIsReachedWithProgressKept()
     {
         foreach (var (line, scene) in new[] { ("LoadHeadScene", "tousd"), ("LoadBodyScene", "pfsd"), ("LoadCraftScene", "wjjz"),
             ("RestartLevel", "wjjz"), ("GoToMainMenu", "shouye"), ("StartGame", "gqxz"), ("SelectLevel 0", "SampleScene"), ("NextLevel", "SampleScene") })
@@ -190,14 +190,14 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J6_AFailedRunGrantsNothingOnTheWayToTheMenu()
+    public void AFailedRunGrantsNothingOnTheWayToTheMenu()
     {
         Run("tap GameManager SelectLevel 0", "hit tou jinbi", "hit tou pzt", "step 100", "tap GameManager GoToMainMenu");
         Assert.Equal((0, 0), (Game.jinbi, Game.UnlockedLevel));
     }
 
     [Fact]
-    public void J6_TheRewardAdUnlocksOnlyWhenItHasLoaded()
+    public void TheRewardAdUnlocksOnlyWhenItHasLoaded()
     {
         Run("tap GameManager SelectLevel 0");
         Ads.rewardAd = null;
@@ -209,7 +209,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J7_SavedProgressComesBackInTheNextScene()
+    public void SavedProgressComesBackInTheNextScene()
     {
         Game.jinbi = 250;
         Game.UnlockedLevel = 3;
@@ -220,7 +220,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J7_J12_CorruptSavesLeaveTheValuesAsTheyWere()
+    public void CorruptSavesLeaveTheValuesAsTheyWere()
     {
         Run("tap GameManager SelectLevel 0");
         File.WriteAllText(Path.Combine(folder, "gamesave7.save"), "{ not json");
@@ -235,7 +235,7 @@ public class JobTests : IDisposable
     [Theory]
     [InlineData("LoadHeadScene")]
     [InlineData("LoadBodyScene")]
-    public void J8_BuyingTakesThePriceAndEquips(string shop)
+    public void BuyingTakesThePriceAndEquips(string shop)
     {
         Game.jinbi = 250;
         Run("tap GameManager " + shop, "tap shangdian onClick 2");
@@ -247,7 +247,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J8_TooFewCoinsBuyNothingAndAnOwnedItemEquipsFree()
+    public void TooFewCoinsBuyNothingAndAnOwnedItemEquipsFree()
     {
         Game.jinbi = 250;
         Run("tap GameManager LoadHeadScene", "tap shangdian onClick 2", "tap shangdian onClick 3");
@@ -259,7 +259,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J9_LevelSelectLocksLaterLevelsAndTurnsPages()
+    public void LevelSelectLocksLaterLevelsAndTurnsPages()
     {
         Game.UnlockedLevel = 5;
         Run("tap GameManager StartGame");
@@ -271,7 +271,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J9_ThePageStaysWithin0To3()
+    public void ThePageStaysWithin0To3()
     {
         Run("tap GameManager StartGame", "tap fanye PreviousPage");
         Assert.Equal(0, Find("fanye").GetComponent<fanye>().PageIndex);
@@ -280,7 +280,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J10_EndlessModeSpawnsObstaclesAndScores()
+    public void EndlessModeSpawnsObstaclesAndScores()
     {
         Run("tap GameManager LoadCraftScene");
         Assert.Null(Find("qsd"));
@@ -299,7 +299,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J11_AMovingObstacleSetsOffOnceThePlayerIsNear()
+    public void AMovingObstacleSetsOffOnceThePlayerIsNear()
     {
         Run("tap GameManager SelectLevel 0", "step 500");
         Assert.Equal(4, At("ydpzt").y);
@@ -308,7 +308,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J11_AReturningObstacleGoesBackAndForth()
+    public void AReturningObstacleGoesBackAndForth()
     {
         Run("tap GameManager SelectLevel 0");
         PatrolMover mover = Find("ydpzt").GetComponent<PatrolMover>();
@@ -320,7 +320,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J12_EachFailSpotIsMarkedWhenTheLevelStartsAgain()
+    public void EachFailSpotIsMarkedWhenTheLevelStartsAgain()
     {
         Run("tap GameManager SelectLevel 0", "step 5", "hit tou pzt");
         float x = At("tou").x;
@@ -332,7 +332,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J13_SomethingAboveTheHeadBlocksStacking()
+    public void SomethingAboveTheHeadBlocksStacking()
     {
         Run("tap GameManager SelectLevel 0", "enter daodin pzt", "hold 10");
         Assert.True(Game.dd);
@@ -342,14 +342,14 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J13_TheHeadPiecesCoinsAndSpikesDoNotBlock()
+    public void TheHeadPiecesCoinsAndSpikesDoNotBlock()
     {
         Run("tap GameManager SelectLevel 0", "hold 1", "enter daodin tou", "enter daodin 0", "enter daodin jinbi", "enter daodin dici");
         Assert.False(Game.dd);
     }
 
     [Fact]
-    public void J14_TheHintHidesOnceThePlayerIsNear()
+    public void TheHintHidesOnceThePlayerIsNear()
     {
         Run("tap GameManager SelectLevel 0", "step 45");
         Assert.NotNull(Find("tishi"));
@@ -358,7 +358,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J15_TheProgressBarFollowsTheDistanceAndSnapsToTheEnd()
+    public void TheProgressBarFollowsTheDistanceAndSnapsToTheEnd()
     {
         Run("tap GameManager SelectLevel 0", "step 100");
         float expected = (At("mao") - At("qidian")).magnitude / (At("zhondian") - At("qidian")).magnitude;
@@ -369,7 +369,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J16_TheCameraFollowsThePlayerAtItsOwnHeight()
+    public void TheCameraFollowsThePlayerAtItsOwnHeight()
     {
         Run("tap GameManager SelectLevel 0", "step 10", "hit tou zhondian", "step 1");
         Assert.Equal(new Vector3(At("mao").x, 0, -10), At("Main Camera"));
@@ -379,7 +379,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J17_TheTileBehindJumpsAhead()
+    public void TheTileBehindJumpsAhead()
     {
         Run("tap GameManager SelectLevel 0");
         Find("mao").transform.position = new Vector3(160.5f, -3);
@@ -388,7 +388,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J18_TheMenuFitsTheScreen()
+    public void TheMenuFitsTheScreen()
     {
         float factor = Math.Max(1080f / Screen.width, 2280f / Screen.height);
         Assert.Equal(-600 / factor, Find("anniu").transform.localPosition.y, 3);
@@ -396,7 +396,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J19_TheTitleSquashesBetween1Point2And0Point8()
+    public void TheTitleSquashesBetween1Point2And0Point8()
     {
         float before = Find("biaoti").transform.localScale.y;
         Run("step 5");
@@ -406,7 +406,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J20_TheFirstSceneStartsTheLoggerAndLevelsAreReported()
+    public void TheFirstSceneStartsTheLoggerAndLevelsAreReported()
     {
         typeof(AppLogger).GetField("started", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         Host.Boot();
@@ -415,7 +415,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J21_TheAdsAreLoadedWithTheScene()
+    public void TheAdsAreLoadedWithTheScene()
     {
         Assert.NotNull(Ads.mBannerAd);
         Assert.NotNull(Ads.rewardAd);
@@ -423,7 +423,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void J22_TheDislikeDialogHandsThePickedOptionToTheListener()
+    public void TheDislikeDialogHandsThePickedOptionToTheListener()
     {
         AndroidJavaObject ad = new AndroidJavaObject();
         AdDislike dislike = new AdDislike(ad);
