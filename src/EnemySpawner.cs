@@ -77,7 +77,7 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
                 case 0:
                     // Integer range, so y is one of -3 to 5. The case 3 and case 4 branches narrow
                     // this to 4 and 3.
-                    zakey.transform.position = new Vector2(zakey.transform.position.x,(float)(Random.Range(-3,6)));     //修改障碍物y坐标
+                    zakey.transform.position = new Vector2(zakey.transform.position.x,Random.Range(-3,6));     //修改障碍物y坐标
                     if (xhui == true)
                     {
                         if (Random.Range(0,4)==0)
@@ -87,12 +87,12 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
                         // The start position must be set after y is moved, or the patrol would
                         // return to y 0.
                         zakey.GetComponent<PatrolMover>().StartPosition = zakey.transform.position;      //起始位置
-                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x+Random.Range(-2,3),(float)(Random.Range(-3,6)));      //目标位置
+                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x+Random.Range(-2,3),Random.Range(-3,6));      //目标位置
                         zakey.GetComponent<PatrolMover>().enabled = true;      //生成有往返移动的障碍物
                     }
                     break;
                 case 1:
-                    zakey.transform.position = new Vector2(zakey.transform.position.x, (float)(Random.Range(-3, 6)));     //修改障碍物y坐标
+                    zakey.transform.position = new Vector2(zakey.transform.position.x, Random.Range(-3, 6));     //修改障碍物y坐标
                     if (xhui == true)
                     {
                         if (Random.Range(0, 4) == 0)
@@ -100,12 +100,12 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
                             zakey.GetComponent<PatrolMover>().ShouldReturn = true;
                         }
                         zakey.GetComponent<PatrolMover>().StartPosition = zakey.transform.position;      //起始位置
-                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), (float)(Random.Range(-3, 6)));
+                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), Random.Range(-3, 6));
                         zakey.GetComponent<PatrolMover>().enabled = true;
                     }
                     break;
                 case 2:
-                    zakey.transform.position = new Vector2(zakey.transform.position.x, (float)(Random.Range(-3, 6)));     //修改障碍物y坐标
+                    zakey.transform.position = new Vector2(zakey.transform.position.x, Random.Range(-3, 6));     //修改障碍物y坐标
                     if (xhui == true)
                     {
                         if (Random.Range(0, 4) == 0)
@@ -113,12 +113,12 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
                             zakey.GetComponent<PatrolMover>().ShouldReturn = true;         //修改是否往返移动
                         }
                         zakey.GetComponent<PatrolMover>().StartPosition = zakey.transform.position;      //起始位置
-                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), (float)(Random.Range(-3, 6)));      //目标位置
+                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), Random.Range(-3, 6));      //目标位置
                         zakey.GetComponent<PatrolMover>().enabled = true;      //生成有往返移动的障碍物
                     }
                     break;
                 case 3:
-                    zakey.transform.position = new Vector2(zakey.transform.position.x, (float)(Random.Range(-3, 5)));     //修改障碍物y坐标
+                    zakey.transform.position = new Vector2(zakey.transform.position.x, Random.Range(-3, 5));     //修改障碍物y坐标
                     if (xhui == true)
                     {
                         if (Random.Range(0, 4) == 0)
@@ -126,13 +126,13 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
                             zakey.GetComponent<PatrolMover>().ShouldReturn = true;         //修改是否往返移动
                         }
                         zakey.GetComponent<PatrolMover>().StartPosition = zakey.transform.position;      //起始位置
-                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), (float)(Random.Range(-3, 5)));      //目标位置
+                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), Random.Range(-3, 5));      //目标位置
                         zakey.GetComponent<PatrolMover>().enabled = true;      //生成有往返移动的障碍物
                     }
                     break;
 
                 case 4:
-                    zakey.transform.position = new Vector2(zakey.transform.position.x, (float)(Random.Range(-3, 4)));     //修改障碍物y坐标
+                    zakey.transform.position = new Vector2(zakey.transform.position.x, Random.Range(-3, 4));     //修改障碍物y坐标
                     if (xhui == true)
                     {
                         if (Random.Range(0, 4) == 0)
@@ -140,7 +140,7 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
                             zakey.GetComponent<PatrolMover>().ShouldReturn = true;         //修改是否往返移动
                         }
                         zakey.GetComponent<PatrolMover>().StartPosition = zakey.transform.position;      //起始位置
-                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), (float)(Random.Range(-3, 4)));      //目标位置
+                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), Random.Range(-3, 4));      //目标位置
                         zakey.GetComponent<PatrolMover>().enabled = true;      //生成有往返移动的障碍物
                     }
                     break;
@@ -162,7 +162,7 @@ public class EnemySpawner : MonoBehaviour       //无尽模式
                             zakey.GetComponent<PatrolMover>().ShouldReturn = true;
                         }
                         zakey.GetComponent<PatrolMover>().StartPosition = zakey.transform.position;      //起始位置
-                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), (float)(Random.Range(-3, 7)));
+                        zakey.GetComponent<PatrolMover>().TargetPosition = new Vector3(zakey.transform.position.x + Random.Range(-2, 3), Random.Range(-3, 7));
                         zakey.GetComponent<PatrolMover>().enabled = true;      //生成有往返移动的障碍物
                     }
                     break;
