@@ -246,10 +246,8 @@ public class GameManager : MonoBehaviour
 
 	public void SavaGame()
 	{
-		Save save = CreateSaveGameObject();
-
 		// Overwrites the whole file on every call.
-		File.WriteAllText(Application.persistentDataPath + "/gamesave7.save", JsonUtility.ToJson(save));
+		File.WriteAllText(Application.persistentDataPath + "/gamesave7.save", JsonUtility.ToJson(CreateSaveGameObject()));
 	}
 
 

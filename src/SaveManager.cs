@@ -59,19 +59,17 @@ public class SaveManager : MonoBehaviour
         }
         SavedXPositions[SaveCount - 1] = LastSavedPosition.x;
         SavedYPositions[SaveCount - 1] = LastSavedPosition.y;
-        swjlSave skey = new swjlSave()
+        return new swjlSave()
         {
             Count = SaveCount,
             XPositions = SavedXPositions,
             YPositions = SavedYPositions,
         };
-        return skey;
     }
 
   public void SavaGame()
     {
-        swjlSave swj1 = CreateSaveGameObject();
-        string json = JsonUtility.ToJson(swj1);
+        string json = JsonUtility.ToJson(CreateSaveGameObject());
         // The endless scene shares one file; other scenes key the file by the selected level CurrentLevel,
         // so each level keeps its own failure spots.
         if (SceneManager.GetActiveScene().name == "wjjz")
