@@ -68,7 +68,7 @@ public static class Scenes
         fanye pages = Obj("fanye").AddComponent<fanye>();
         pages.yemian = Obj("yemian");
         pages.LevelButtons = Enumerable.Range(0, 16)
-            .Select(i => Obj("guanqia" + (i + 1), i % 4 * 300 - 450, -1560 * (i / 4), pages.yemian).AddComponent<Button>()).ToArray();
+            .Select(i => Obj("guanqia" + (i + 1), i % 4 * 300 - 450, -pages.PageOffset * (i / 4), pages.yemian).AddComponent<Button>()).ToArray();
         return Manager().Concat(new[] { pages.gameObject, pages.yemian });
     }
 
