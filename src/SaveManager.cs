@@ -87,12 +87,12 @@ public class SaveManager : MonoBehaviour
         {
             if (File.Exists(Application.persistentDataPath + "/wjsw1.save"))
             {
-                swjlSave swj2 = ReadSave(Application.persistentDataPath + "/wjsw1.save");
-                if (swj2 != null)
+                swjlSave swj = ReadSave(Application.persistentDataPath + "/wjsw1.save");
+                if (swj != null)
                 {
-                    this.SaveCount = swj2.Count;
-                    this.ObjectXPositions = swj2.XPositions;
-                    this.ObjectYPositions = swj2.YPositions;
+                    this.SaveCount = swj.Count;
+                    this.ObjectXPositions = swj.XPositions;
+                    this.ObjectYPositions = swj.YPositions;
                 }
             }
         }
@@ -101,12 +101,12 @@ public class SaveManager : MonoBehaviour
         {
             if (File.Exists(Application.persistentDataPath + "/swjl" + GameManager.gameManager.CurrentLevel + "1.save"))
             {
-                swjlSave swj2 = ReadSave(Application.persistentDataPath + "/swjl" + GameManager.gameManager.CurrentLevel + "1.save");
-                if (swj2 != null)
+                swjlSave swj = ReadSave(Application.persistentDataPath + "/swjl" + GameManager.gameManager.CurrentLevel + "1.save");
+                if (swj != null)
                 {
-                    this.SaveCount = swj2.Count;
-                    this.ObjectXPositions = swj2.XPositions;
-                    this.ObjectYPositions = swj2.YPositions;
+                    this.SaveCount = swj.Count;
+                    this.ObjectXPositions = swj.XPositions;
+                    this.ObjectYPositions = swj.YPositions;
                 }
             }
         }
